@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class ItemAct : MonoBehaviour {
+
+	public void Pick_clear(){
+		Destroy(gameObject);
+	}
+}
