@@ -59,8 +59,11 @@ public static partial class Program
 				Row (id, skills.GetSkillsData (int.Parse (id), out skill), skill);
 			}
 			break;
+		case "shop":
+			Shop (words [1], words [2]);
+			break;
 		default:
-			Console.WriteLine ("usage: SCENE [ARGS] [key=value ...]; scenes: loading, label KEY, fairy, items ID..., skills ID...");
+			Console.WriteLine ("usage: SCENE [ARGS] [key=value ...]; scenes: loading, label KEY, fairy, items ID..., skills ID..., shop gold|buy|equip CODE");
 			return;
 		}
 		PlayerPrefs.Save ();
