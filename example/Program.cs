@@ -62,8 +62,11 @@ public static partial class Program
 		case "shop":
 			Shop (words [1], words [2]);
 			break;
+		case "boss":
+			Boss (words.Skip (1).ToList ());
+			break;
 		default:
-			Console.WriteLine ("usage: SCENE [ARGS] [key=value ...]; scenes: loading, label KEY, fairy, items ID..., skills ID..., shop gold|buy|equip CODE");
+			Console.WriteLine ("usage: SCENE [ARGS] [key=value ...]; scenes: loading, label KEY, fairy, items ID..., skills ID..., shop gold|buy|equip CODE, boss [TAG...]");
 			return;
 		}
 		PlayerPrefs.Save ();
