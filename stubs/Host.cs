@@ -41,10 +41,11 @@ namespace UnityEngine
 			return objects.Contains (c.gameObject) && c.gameObject.activeInHierarchy && c.gameObject.components.Contains (c);
 		}
 
-		static void Call (string method)
+		/// <summary>Calls the method on each enabled behaviour of the active objects that when accepts.</summary>
+		static void Call (string method, System.Func<Behaviour, bool> when = null)
 		{
 			foreach (Behaviour b in objects.Where (go => go.activeInHierarchy).SelectMany (go => go.components).OfType<Behaviour> ().ToList ()) {
-				if (b.enabled && Alive (b)) {
+				if (b.enabled && Alive (b) && (when == null || when (b))) {
 					b.Send (method, null);
 				}
 			}
@@ -69,11 +70,7 @@ namespace UnityEngine
 		public static void Frame ()
 		{
 			frame++;
-			foreach (Behaviour b in objects.Where (go => go.activeInHierarchy).SelectMany (go => go.components).OfType<Behaviour> ().ToList ()) {
-				if (b.enabled && Alive (b) && started.Add (b)) {
-					b.Send ("Start", null);
-				}
-			}
+			Call ("Start", started.Add);
 			fixedTime += Step * Time.timeScale;
 			while (fixedTime >= Step - 1e-6) {
 				fixedTime -= Step;
