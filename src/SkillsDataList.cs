@@ -21,8 +21,7 @@ public class SkillsDataList : CSVParser
 	}
 
 	/// <summary>
-	/// Columns are read in this fixed order; float.Parse uses the current culture's decimal
-	/// separator.
+	/// Columns are read in this fixed order; float.Parse reads the file's dot decimals in any culture.
 	/// </summary>
 	public override void Parse( string[] inputData )
 	{
@@ -33,7 +32,7 @@ public class SkillsDataList : CSVParser
 		data.main 		    = inputData[i++];
 		data.coin 		    = Convert.ToInt32( inputData[i++] );
 		data.skill_id       = Convert.ToInt32( inputData[i++] );
-		data.fire_position  = float.Parse( inputData[i++] );
+		data.fire_position  = float.Parse( inputData[i++], System.Globalization.CultureInfo.InvariantCulture );
 		data.stage_type     = Convert.ToInt32( inputData[i++] );
 		
 		// Add throws on a duplicate id, so each id must appear only once in the file.

@@ -73,6 +73,14 @@ public class StartTests
 		string output = Run ("skills", "2", "9");
 		Assert.Contains ("id=2, attack=20, main=m, coin=1000, skill_id=2, fire_position=0.8, stage_type=1", output);
 		Assert.Contains ("9: not found", output);
+
+		System.Globalization.CultureInfo culture = System.Globalization.CultureInfo.CurrentCulture;
+		System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo ("de-DE");
+		try {
+			Assert.Contains ("fire_position=0,8,", Run ("skills", "2"));
+		} finally {
+			System.Globalization.CultureInfo.CurrentCulture = culture;
+		}
 	}
 
 	[Fact]
