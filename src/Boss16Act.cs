@@ -270,7 +270,7 @@ public class Boss16Act : MonoBehaviour {
 				point_c = point_c + Mathf.CeilToInt(point_c * (PlayerPrefs.GetInt("cri_plus",0) * 0.01f));
 			}
 
-			float cri = (float)point_c / (float)100;
+			float cri = point_c / 100.0f;
 			float dice = 1.0f;
 			// On a critical, damage is multiplied by a random factor between 5 and 10.
 			if(UnityEngine.Random.Range (1.0f, 100.0f) <= cri){
@@ -422,20 +422,16 @@ public class Boss16Act : MonoBehaviour {
 	}
 	
 	public void Bumb_act(){
-		GameObject _bumbFog = bumbFog as GameObject;
-		GameObject _bumb = bumb as GameObject;
-		GameObject obj3 =  Instantiate(_bumbFog, boom_point.transform.position, boom_point.transform.rotation) as GameObject ;
+		GameObject obj3 =  Instantiate(bumbFog, boom_point.transform.position, boom_point.transform.rotation) as GameObject ;
 		obj3.transform.parent=GameObject.Find("CharacterPanel").transform;
-		GameObject obj =  Instantiate(_bumb, boom_point.transform.position, boom_point.transform.rotation) as GameObject ;
+		GameObject obj =  Instantiate(bumb, boom_point.transform.position, boom_point.transform.rotation) as GameObject ;
 		obj.transform.parent=GameObject.Find("CharacterPanel").transform;
 	}
 
 	public void Bumb_act2(){
-		GameObject _bumbFog = bumbFog as GameObject;
-		GameObject _bumb = bumb as GameObject;
-		GameObject obj3 =  Instantiate(_bumbFog, boom_point2.transform.position, boom_point2.transform.rotation) as GameObject ;
+		GameObject obj3 =  Instantiate(bumbFog, boom_point2.transform.position, boom_point2.transform.rotation) as GameObject ;
 		obj3.transform.parent=GameObject.Find("CharacterPanel").transform;
-		GameObject obj =  Instantiate(_bumb, boom_point2.transform.position, boom_point2.transform.rotation) as GameObject ;
+		GameObject obj =  Instantiate(bumb, boom_point2.transform.position, boom_point2.transform.rotation) as GameObject ;
 		obj.transform.parent=GameObject.Find("CharacterPanel").transform;
 	}
 
