@@ -102,11 +102,11 @@ public class ItemboxAct : MonoBehaviour {
             GameObject[] itembox = GameObject.FindGameObjectsWithTag("ItemBox");
             // If no tagged box shows "IN USE", the old token stays "#1#". Otherwise it is the id
             // of the last such box found.
-            string p_itmes = "#1#";
+            string p_items = "#1#";
 
-            ItemsDataList ItemsDataList = new ItemsDataList("Data/items");
-            ItemsDataList.Load();
-            ItemsData ItemsDatalist;
+            ItemsDataList itemsDataList = new ItemsDataList("Data/items");
+            itemsDataList.Load();
+            ItemsData itemsData;
 
             foreach (GameObject ibox in itembox)
             {
@@ -114,8 +114,8 @@ public class ItemboxAct : MonoBehaviour {
                 {
                     // The Image sprite name is the item id and must parse as an integer.
                     int i = int.Parse(ibox.transform.FindChild("Image").GetComponent<UISprite>().spriteName);
-                    p_itmes = "#" + i + "#";
-                    ItemsDataList.GetItemsData(i, out ItemsDatalist); 
+                    p_items = "#" + i + "#";
+                    itemsDataList.GetItemsData(i, out itemsData); 
                     ibox.transform.FindChild("PBtn").GetComponent<UISprite>().spriteName = "Button_Equip";
                     ibox.transform.FindChild("PBtn").GetComponent<UIButton>().normalSprite = "Button_Equip";
                     ibox.transform.FindChild("PBtn/Label").GetComponent<UILabel>().text = "EQUIP";
@@ -133,38 +133,38 @@ public class ItemboxAct : MonoBehaviour {
             int i2 = int.Parse(this.transform.FindChild("Image").GetComponent<UISprite>().spriteName);
             // The '#' delimiters keep "#1#" from matching inside "#17#". If the old token is
             // absent, eitems is left unchanged.
-            eitems = eitems.Replace(p_itmes, "#"+i2+"#");
-            ItemsDataList.GetItemsData(i2, out ItemsDatalist); 
+            eitems = eitems.Replace(p_items, "#"+i2+"#");
+            itemsDataList.GetItemsData(i2, out itemsData); 
 
             // Only defense, attack, magic and critical are saved; lucky is not. Each equip
             // overwrites the slot's previous bonuses.
             if (jr == "head")
             {
-                PlayerPrefs.SetInt("point_d_plus_head", ItemsDatalist.defense);
-                PlayerPrefs.SetInt("point_a_plus_head", ItemsDatalist.attack);
-                PlayerPrefs.SetInt("point_m_plus_head", ItemsDatalist.magic);
-                PlayerPrefs.SetInt("point_c_plus_head", ItemsDatalist.critical);
+                PlayerPrefs.SetInt("point_d_plus_head", itemsData.defense);
+                PlayerPrefs.SetInt("point_a_plus_head", itemsData.attack);
+                PlayerPrefs.SetInt("point_m_plus_head", itemsData.magic);
+                PlayerPrefs.SetInt("point_c_plus_head", itemsData.critical);
             }
             else if (jr == "body")
             {
-                PlayerPrefs.SetInt("point_d_plus_body", ItemsDatalist.defense);
-                PlayerPrefs.SetInt("point_a_plus_body", ItemsDatalist.attack);
-                PlayerPrefs.SetInt("point_m_plus_body", ItemsDatalist.magic);
-                PlayerPrefs.SetInt("point_c_plus_body", ItemsDatalist.critical);
+                PlayerPrefs.SetInt("point_d_plus_body", itemsData.defense);
+                PlayerPrefs.SetInt("point_a_plus_body", itemsData.attack);
+                PlayerPrefs.SetInt("point_m_plus_body", itemsData.magic);
+                PlayerPrefs.SetInt("point_c_plus_body", itemsData.critical);
             }
             else if (jr == "sword")
             {
-                PlayerPrefs.SetInt("point_d_plus_sword", ItemsDatalist.defense);
-                PlayerPrefs.SetInt("point_a_plus_sword", ItemsDatalist.attack);
-                PlayerPrefs.SetInt("point_m_plus_sword", ItemsDatalist.magic);
-                PlayerPrefs.SetInt("point_c_plus_sword", ItemsDatalist.critical);
+                PlayerPrefs.SetInt("point_d_plus_sword", itemsData.defense);
+                PlayerPrefs.SetInt("point_a_plus_sword", itemsData.attack);
+                PlayerPrefs.SetInt("point_m_plus_sword", itemsData.magic);
+                PlayerPrefs.SetInt("point_c_plus_sword", itemsData.critical);
             }
             else if (jr == "shild")
             {
-                PlayerPrefs.SetInt("point_d_plus_shild", ItemsDatalist.defense);
-                PlayerPrefs.SetInt("point_a_plus_shild", ItemsDatalist.attack);
-                PlayerPrefs.SetInt("point_m_plus_shild", ItemsDatalist.magic);
-                PlayerPrefs.SetInt("point_c_plus_shild", ItemsDatalist.critical);
+                PlayerPrefs.SetInt("point_d_plus_shild", itemsData.defense);
+                PlayerPrefs.SetInt("point_a_plus_shild", itemsData.attack);
+                PlayerPrefs.SetInt("point_m_plus_shild", itemsData.magic);
+                PlayerPrefs.SetInt("point_c_plus_shild", itemsData.critical);
             }
 
             PlayerPrefs.SetString("eitems", eitems);   
