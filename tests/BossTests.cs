@@ -4,7 +4,7 @@ using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Jobs 9 to 13: the stage-16 boss fights, bombs, is hit, dies and hands over to the end flow.</summary>
+/// <summary>The stage-16 boss fights, bombs, is hit, dies and hands over to the end flow.</summary>
 public class BossTests
 {
 	/// <summary>A fresh save with these saved values, and the boss stage after its first frame.</summary>

@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-/// <summary>Jobs 6 to 8: gold pack buttons, BUY and EQUIP on the shop's item boxes.</summary>
+/// <summary>Gold pack buttons, BUY and EQUIP on the shop's item boxes.</summary>
 public class ShopTests
 {
 	static string Run (params string[] args)

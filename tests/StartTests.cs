@@ -5,7 +5,7 @@ using Xunit;
 
 [assembly: CollectionBehavior (DisableTestParallelization = true)]
 
-/// <summary>Jobs 1 to 5: loading screen, localised label, fairy pick marker, item and skill tables.</summary>
+/// <summary>Loading screen, localised label, fairy pick marker, item and skill tables.</summary>
 public class StartTests
 {
 	/// <summary>Runs the example on a fresh save and returns what it printed.</summary>
